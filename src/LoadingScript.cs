@@ -113,6 +113,7 @@ public class LoadingScript : MonoBehaviour {
 				r.gameObject.transform.localPosition = new Vector3(r.gameObject.transform.localPosition.x,exV.y,r.gameObject.transform.localPosition.z);
 				r.gameObject.SetActive(r.game.pvp == twoPlayers);
 				r.index = j;
+				r.game.uid = j;
 				j++;
 				if(r.game.pvp == twoPlayers)
 					exV = exV - new Vector3(0f, r.background.transform.localScale.y, 0f);

@@ -8,7 +8,7 @@ public class Piece : MonoBehaviour {
     static System.Random r = new System.Random();
 	
 	[Serializable]
-	public enum Color {White=1, Black=2}
+	public enum Color {None=0, White=1, Black=2}
     Color color_ = Color.Black;
 	public Rules rules;
 	public Metrics metrics;

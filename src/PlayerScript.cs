@@ -24,7 +24,7 @@ public class PlayerScript : MonoBehaviour {
 	public bool showTimer = true;
 	
 	public void showHideTimer() {
-
+		label.gameObject.SetActive(showTimer);
 	}
 
 	public void Start() {

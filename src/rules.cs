@@ -992,8 +992,6 @@ public class Rules : MonoBehaviour, Metrics {
             Debug.Log("savedGame.initialTime = " + savedGame.initialTime);
             Debug.Log("playerBlack.remaining = " + playerBlack.remaining);
 
-            playerWhite.remaining = savedGame.timeWhite;
-            playerBlack.remaining = savedGame.timeBlack;
 			PlayerScript.timeAddon = (int)savedGame.timeAddonWhite;
 			PlayerScript.initialTime = (int)savedGame.initialTime;
 			if (AIPlayBlack || AIPlayWhite) {
@@ -1004,6 +1002,8 @@ public class Rules : MonoBehaviour, Metrics {
 
             playerBlack.Start();
             playerWhite.Start();
+            playerWhite.remaining = savedGame.timeWhite;
+            playerBlack.remaining = savedGame.timeBlack;
             
 			foreach (Move m in savedGame.moves) {
 				playCase(m.x,m.y);  

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class PieceCapturee : MonoBehaviour {
+	public Rules rules;
+	public Vector3 target;
+}

@@ -1,0 +1,5 @@
+public class PlayerPreferenceTransaction
+{
+	public int val;
+	public long spent;
+}

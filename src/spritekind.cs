@@ -1,0 +1,1 @@
+public enum spritekind { Toto, Foo, Bar, Blah }
