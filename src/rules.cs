@@ -1232,6 +1232,8 @@ public class Rules : MonoBehaviour, Metrics {
 		player1.cancel();
 		player2.cancel();
 		cancelLastMove_aux();
+		player1.scoreUpdate();
+		player2.scoreUpdate();
 		(WhiteToPlay ? playerWhite : playerBlack).ToPlay();
 		(WhiteToPlay ? playerBlack : playerWhite).OtherToPlay();
 
