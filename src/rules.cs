@@ -482,7 +482,7 @@ public class Rules : MonoBehaviour, Metrics {
                     Common.track("/EndGame/AiPlayWhite/difficulty_" + difficulty + "/Won");
                 }
             }
-			else if (state == State.WhiteWins)
+			else if (state == State.WhiteWins || state == State.TimeOver && !WhiteToPlay)
 			{
                 ui.goodJob.points.enabled = false;
 

@@ -110,6 +110,7 @@ public class GameTests
 				"........");
 			s.Run("click board " + Session.Square(3, 3));
 			Assert.Equal("......../......../.W.W.W../..WWW.../.WWWWW../..WWW.../.W.W.W../........", Board(r));
+			s.Run("click New game");
 
 			r = Arrange(true,
 				"........",
@@ -193,6 +194,126 @@ public class GameTests
 			s.Run("click rate");
 			Assert.True(s.Logged("OpenURL https://play.google.com/store/apps/details?id=com.renrivan.game.Reversi2"));
 			Assert.DoesNotContain("label rate question", s.Show());
+		}
+	}
+
+	[Fact]
+	public void UndoTakesBackTheMoveAndTheComputersReply()
+	{
+		using (var s = new Session())
+		{
+			var r = OnePlayer(s);
+			s.Run("click board " + Session.Square(3, 5));
+			Assert.Equal(6, r.li.Count);
+			s.Run("click Undo");
+			Assert.Equal(start, Board(r));
+			Assert.True(r.WhiteToPlay);
+			Assert.Contains("label white score: 2", s.Show());
+		}
+	}
+
+	[Fact]
+	public void LegalMovesAreShownAndHidden()
+	{
+		using (var s = new Session())
+		{
+			OnePlayer(s);
+			s.Run("click Menu", "click Legal moves");
+			Assert.Equal(4, s.Show().Split('\n').Count(l => l.StartsWith("disc hints/White")));
+			s.Run("click Legal moves");
+			Assert.DoesNotContain("disc hints/", s.Show());
+		}
+	}
+
+	[Fact]
+	public void ClocksGainTheTimePerMovePauseInTheMenuAndEndTheGameWhenOut()
+	{
+		using (var s = new Session())
+		{
+			var r = TwoPlayers(s, "click game clock right", "click time per move right");
+			Assert.Equal(60, PlayerScript.initialTime);
+			Assert.Equal(2, PlayerScript.timeAddon);
+			s.Run("click board " + Session.Square(3, 5));
+			Assert.InRange(r.player1.remaining, 59f, 60f);
+			s.Run("click Menu", "wait 30", "click Back", "wait 30");
+			Assert.DoesNotContain("Time Over", s.Show());
+			s.Run("wait 30");
+			Assert.Contains("label you win title: Whites Wins !\\n(Time Over)", s.Show());
+		}
+	}
+
+	[Fact]
+	public void TheMenuSetsSoundClockBoardPiecesAndDifficulty()
+	{
+		using (var s = new Session())
+		{
+			var r = OnePlayer(s);
+			s.Run("click Menu", "click Sound", "click Clock", "click board texture right", "click piece set right", "click difficulty right");
+			Assert.Equal(0f, AudioListener.volume);
+			Assert.DoesNotContain("label white clock", s.Show());
+			Assert.Equal("green", r.board.mainTexture.name);
+			Assert.Equal("3D pieces", r.PiecesPack.replacement.name);
+			s.Run("click Play at this level");
+			Assert.Equal(1, Rules.difficulty);
+			Assert.Contains("label black name: Beginner", s.Show());
+			Assert.Empty(s.Errors());
+		}
+	}
+
+	[Fact]
+	public void TheMenuLeadsToANewGameStatisticsAndHomeWithAConfirmation()
+	{
+		using (var s = new Session())
+		{
+			var r = OnePlayer(s);
+			s.Run("click board " + Session.Square(3, 5), "click Menu", "click New game");
+			Assert.NotSame(r, Session.Find<Rules>());
+			s.Run("click Menu", "click Home");
+			Assert.Contains("label confirm question", s.Show());
+			s.Run("click stay");
+			Assert.DoesNotContain("label confirm question", s.Show());
+			s.Run("key escape");
+			Assert.Contains("label confirm question", s.Show());
+			s.Run("click leave");
+			Assert.Equal("home", Host.scene);
+			s.Run("click One Player", "click Play", "click Menu", "key escape", "click Menu", "click Statistics");
+			Assert.Equal("stats", Host.scene);
+		}
+	}
+
+	[Fact]
+	public void SaveWritesTheGameAndSaysSo()
+	{
+		using (var s = new Session())
+		{
+			OnePlayer(s);
+			s.Run("click board " + Session.Square(3, 5), "click Save");
+			Assert.Contains("label saved message: Game saved", s.Show());
+			Assert.Equal(1, SavedGame.nai());
+			var saved = new SavedGame(0);
+			Assert.Equal(2, saved.moves.Count);
+			Assert.Equal(Piece.Color.White, saved.piecesColors[3][5]);
+		}
+	}
+
+	[Fact]
+	public void TheMovesListStepsFromTheFirstMoveToTheLast()
+	{
+		using (var s = new Session())
+		{
+			OnePlayer(s);
+			s.Run("click board " + Session.Square(3, 5), "click Menu", "click Moves");
+			string screen = s.Show();
+			Assert.Contains("label move number: 1", screen);
+			Assert.Contains("label move 1 d6: d6", screen);
+			Assert.Equal(5, screen.Split('\n').Count(l => l.StartsWith("disc replay/")));
+			s.Run("click Last");
+			Assert.Equal(6, s.Show().Split('\n').Count(l => l.StartsWith("disc replay/")));
+			s.Run("click First");
+			Assert.Equal(5, s.Show().Split('\n').Count(l => l.StartsWith("disc replay/")));
+			s.Run("click Next", "click Close");
+			Assert.DoesNotContain("disc replay/", s.Show());
+			Assert.Empty(s.Errors());
 		}
 	}
 }
