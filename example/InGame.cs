@@ -89,6 +89,7 @@ static class InGame
 		Button(m, "Moves", root, "onShowReplay");
 
 		ui.replayObject = MovesList(root, rules.piecePrefab);
+		Layout.InGame(rules, ui.SavedMessage, ui.saveButton);
 	}
 
 	static GameObject Disc(string name, UIAtlas atlas, GameObject angled)

@@ -47,6 +47,7 @@ static class SavedGames
 		Label(ls.delgame, "delete question", "Delete this game?");
 		Button(ls.delgame, "delete", root, "OnDelete");
 		Button(ls.delgame, "cancel", root, "OnCancelDelete");
+		Layout.LoadGame(ls, view);
 	}
 
 	public static void Stats()
@@ -54,7 +55,7 @@ static class SavedGames
 		var root = Obj("stats", null, 0, 0, 8);
 		Root(root);
 		var st = root.AddComponent<StatsScript>();
-		Cam(root, "camera", 8);
+		var cam = Cam(root, "camera", 8);
 		var totals = st.totalContainer = Obj("totals", root);
 		st.totalScoreWin = Label(totals, "won", "");
 		st.totalScoreLost = Label(totals, "lost", "");
@@ -62,19 +63,22 @@ static class SavedGames
 		st.totalScoreWinPercent = Label(totals, "won %", "");
 		st.totalScoreLostPercent = Label(totals, "lost %", "");
 		st.totalScoreDrawPercent = Label(totals, "drawn %", "");
-		TextSelector(root, "difficulty", "onChangeDifficulty", "difficulty", Difficulties);
+		var level = TextSelector(root, "difficulty", "onChangeDifficulty", "difficulty", Difficulties);
+		UILabel today = null;
 		for (int d = 0; d < 7; d++)
 		{
 			var g = Obj("day " + d, root, 300 - 100 * d, -300);
 			var p = g.AddComponent<StatPart>();
 			p.daysAgo = d;
 			p.label = Label(g, "day " + d + " name", "");
+			today = today ?? p.label;
 			p.box1 = Obj("day " + d + " won", g).AddComponent<UISprite>();
 			p.box2 = Obj("day " + d + " drawn", g).AddComponent<UISprite>();
 			p.box3 = Obj("day " + d + " lost", g).AddComponent<UISprite>();
 			p.bg = Obj("day " + d + " background", g).AddComponent<UISprite>();
 			p.bg.transform.localScale = new Vector3(60, 300, 1);
 		}
+		Layout.Stats(root, cam, level.label, today);
 		var elo = Obj("elo", root).AddComponent<eloManager>();
 		elo.currentLabel = Label(elo.gameObject, "elo points", "");
 		elo.wonLabel = Label(elo.gameObject, "elo if won", "");

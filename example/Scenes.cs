@@ -37,7 +37,8 @@ static class Scenes
 		fonts.fontKO = Host.Prefab(new GameObject("font ko")).AddComponent<UIFont>();
 		fonts.fontTH = Host.Prefab(new GameObject("font th")).AddComponent<UIFont>();
 		fonts.elseFont = Host.Prefab(new GameObject("font latin")).AddComponent<UIFont>();
-		Label(root, "title", "app_name").gameObject.AddComponent<TranslationCCText>();
+		var title = Label(root, "title", "app_name");
+		title.gameObject.AddComponent<TranslationCCText>();
 		var welcome = Obj("welcome", root).AddComponent<txtFormat>();
 		welcome.lbl = welcome.gameObject.AddComponent<UILabel>();
 		welcome.format = "Welcome to %1$s!";
@@ -50,14 +51,17 @@ static class Scenes
 		Button(root, "Settings", root, "OnClickSettings");
 		Button(root, "Play services", root, "OnClickGameCenter");
 		Label(root, "play services status", "Play services").gameObject.AddComponent<playservicesStatusColor>();
-		Button(root, "Share", root, "share");
-		Button(root, "Facebook", root, "facebook");
+		var share = Button(root, "Share", root, "share");
+		var facebook = Button(root, "Facebook", root, "facebook");
 		var appOfDay = Button(root, "App of the day", root, "appofday").AddComponent<AppOfTheDay>();
 		appOfDay.spriteButton = appOfDay.gameObject.AddComponent<UITexture>();
 		appOfDay.spriteButton.enabled = false;
-		Button(root, "Privacy", root, "onPrivacPolicies");
-		Obj("More games", root).AddComponent<MoreGamesButton>();
-		Obj("Other games", root).AddComponent<MoreGamesButton>().otherGames = true;
+		var privacy = Button(root, "Privacy", root, "onPrivacPolicies");
+		var more = Obj("More games", root);
+		more.AddComponent<MoreGamesButton>();
+		var other = Obj("Other games", root);
+		other.AddComponent<MoreGamesButton>().otherGames = true;
+		Layout.Home(root, cam, title, welcome.lbl, new[] { share, facebook, privacy, more, other });
 
 		var what = Sliding<SettingsHome>("what to do", root, 9, cam);
 		home.whatToDo = what.gameObject;
