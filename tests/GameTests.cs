@@ -160,6 +160,9 @@ public class GameTests
 		{
 			var r = OnePlayer(s);
 			Arrange(false, "B.......", "W.......", "........", "........", "........", "........", ".......W", ".......B");
+			UICamera.lastTouchPosition = new Vector2(45, 775);
+			r.board.SendMessage("OnClick");
+			Assert.Equal(4, r.li.Count);
 			for (int i = 0; i < 300 && r.li.Count == 4; i++) Host.Frame();
 			Assert.False(r.WhiteToPlay);
 			Assert.Contains("label no move", s.Show());

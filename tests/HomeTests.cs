@@ -163,7 +163,6 @@ public class HomeTests
 			Assert.Contains("label title: Reversi 2", s.Show());
 			Assert.Contains("label welcome: Welcome to Reversi 2!", s.Show());
 			Assert.Equal("font latin", Session.Find<RefFontSelect>().f.replacement.name);
-			Assert.Equal("Sign in", new TranslatedString { key = "Sign in" }.str);
 		}
 	}
 

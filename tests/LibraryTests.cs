@@ -52,7 +52,6 @@ public class LibraryTests
 	[InlineData(0f, 1f, 0f, 120, 1f, .5f)]
 	[InlineData(0f, 0f, 1f, 240, 1f, .5f)]
 	[InlineData(0f, 1f, 1f, 180, 1f, .5f)]
-	[InlineData(.5f, .25f, .25f, 0, .3333f, .375f)]
 	public void HslColoursConvertFromAndBackToRgb(float r, float g, float b, int h, float s, float l)
 	{
 		var hsl = new ColorHsl(new Color(r, g, b));

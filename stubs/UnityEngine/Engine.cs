@@ -9,7 +9,6 @@ namespace UnityEngine
 	{
 		public static float time { get; internal set; }
 		public static float deltaTime { get; internal set; }
-		public static int frameCount { get; internal set; }
 	}
 
 	public enum KeyCode { None, Escape }
@@ -20,7 +19,7 @@ namespace UnityEngine
 		public static bool GetKey(KeyCode k) { return Host.keys.Contains(k); }
 	}
 
-	public enum LogType { Error, Warning, Log, Exception }
+	public enum LogType { Error, Log, Exception }
 
 	public static class Debug
 	{
@@ -32,7 +31,6 @@ namespace UnityEngine
 			else Console.Error.WriteLine(type == LogType.Log ? text : type + ": " + text);
 		}
 		public static void Log(object message) { Write(LogType.Log, message, ""); }
-		public static void LogWarning(object message) { Write(LogType.Warning, message, ""); }
 		public static void LogError(object message) { Write(LogType.Error, message, ""); }
 		public static void LogException(Exception e) { Write(LogType.Exception, e.GetType().Name + ": " + e.Message, e.StackTrace); }
 	}

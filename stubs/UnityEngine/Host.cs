@@ -40,7 +40,6 @@ namespace UnityEngine
 			scene = null;
 			quit = false;
 			Time.time = 0;
-			Time.frameCount = 0;
 			PlayerPrefs.Unload();
 		}
 
@@ -71,7 +70,6 @@ namespace UnityEngine
 
 		public static void Frame()
 		{
-			Time.frameCount++;
 			Time.deltaTime = step;
 			Time.time += step;
 			var scripts = new List<MonoBehaviour>();
