@@ -79,7 +79,8 @@ public static class Example
 			var label = g.GetComponent<UILabel>();
 			if (label != null && label.enabled && label.alpha > 0.01f && label.text != "")
 				s.Append("label " + name + ": " + label.text.Replace("\n", "\\n") + "\n");
-			if (g.GetComponent<UIButtonMessage>() != null || g.GetComponent<MoreGamesButton>() != null)
+			if (g.GetComponent<UIButtonMessage>() != null || g.GetComponent<MoreGamesButton>() != null
+				|| g.GetComponent<UnityEngine.UI.Button>() != null)
 				s.Append("button " + name + "\n");
 			var box = g.GetComponent<UICheckbox>();
 			if (box != null) s.Append("checkbox " + name + ": " + (box.isChecked ? "on" : "off") + "\n");

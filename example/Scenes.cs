@@ -56,6 +56,10 @@ static class Scenes
 		var appOfDay = Button(root, "App of the day", root, "appofday").AddComponent<AppOfTheDay>();
 		appOfDay.spriteButton = appOfDay.gameObject.AddComponent<UITexture>();
 		appOfDay.spriteButton.enabled = false;
+		var appImage = Obj("App of the day image", root);
+		appImage.AddComponent<UnityEngine.UI.RawImage>();
+		appImage.AddComponent<UnityEngine.UI.Button>();
+		appImage.AddComponent<AppOfTheDayTexture>();
 		var privacy = Button(root, "Privacy", root, "onPrivacPolicies");
 		var more = Obj("More games", root);
 		more.AddComponent<MoreGamesButton>();

@@ -108,6 +108,9 @@ public class HomeTests
 			Assert.True(s.Logged("share \"I love playing Reversi 2 ! I highly recommend you download it : https://play.google.com/store/apps/details?id=com.renrivan.game.Reversi2\" title \"Share Reversi 2\""));
 			foreach (var call in new[] { "showMagmaFacebook", "OnPrivacy", "showMoreGames", "showOtherGames", "InterstitielShow", "[AppOfTheDayU5] Clicked" })
 				Assert.True(s.Logged(call), call);
+			s.log.Clear();
+			s.Run("click App of the day image");
+			Assert.True(s.Logged("[AppOfTheDayU5] Clicked"));
 			s.Run("click About");
 			Assert.Contains("label about text: Reversi 2: Reversi against the computer or a friend.", s.Show());
 			Assert.Empty(s.Errors());

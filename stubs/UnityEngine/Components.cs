@@ -109,5 +109,7 @@ namespace UnityEngine.UI
 	public class Button : MonoBehaviour
 	{
 		public Events.UnityEvent onClick = new Events.UnityEvent();
+		/// <summary>A tap on the button, as the host delivers it.</summary>
+		void OnClick() { onClick.Invoke(); }
 	}
 }
