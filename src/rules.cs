@@ -1009,6 +1009,10 @@ public class Rules : MonoBehaviour, Metrics {
 				playCase(m.x,m.y);  
 			}
 			reset();
+			player1.cancel();
+			player2.cancel();
+			(WhiteToPlay ? playerWhite : playerBlack).ToPlay();
+			(WhiteToPlay ? playerBlack : playerWhite).OtherToPlay();
             
             playerWhite.ai = AIPlayWhite;
             playerBlack.ai = AIPlayBlack;

@@ -67,11 +67,14 @@ public class SavedGameTests
 			var saved = new SavedGame(0);
 			Assert.InRange(saved.timeWhite, 55f, 58f);
 			s.Restart();
-			s.Run("click Two Players", "click Load", "click saved game(Clone)", "click Load");
-			var rules = Session.Find<Rules>();
-			Assert.Equal(saved.timeBlack, rules.player2.remaining);
-			Assert.Equal(saved.timeWhite, rules.player1.remaining);
-			Assert.False(rules.WhiteToPlay);
+			s.Run("click Two Players", "click Load", "click saved game(Clone)");
+			float loading = Time.time;
+			s.Run("click Load", "wait 5");
+			Assert.False(Session.Find<Rules>().WhiteToPlay);
+			string screen = s.Show();
+			Assert.Contains("label white clock: " + txtFormat.timerMinutes(saved.timeWhite), screen);
+			string black = screen.Split('\n').Single(l => l.StartsWith("label black clock: 00:"));
+			Assert.InRange(int.Parse(black.Substring(black.Length - 2)), saved.timeBlack - (Time.time - loading) - 1, saved.timeBlack - (Time.time - loading) + 1);
 		}
 	}
 
