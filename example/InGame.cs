@@ -52,8 +52,11 @@ static class InGame
 		ui.SavedMessage = Label(hud, "saved message", "Game saved").gameObject;
 		ui.nomoveText = Label(hud, "no move", "No legal move: you pass");
 		ui.goodJob = EndScreen(hud, "you win", "You win !", root);
+		ui.goodJob.points.GetComponent<eloManager>().wonLabel = ui.goodJob.points;
 		ui.badJob = EndScreen(hud, "you lose", "Lost !", root);
+		ui.badJob.points.GetComponent<eloManager>().lostLabel = ui.badJob.points;
 		ui.nullJob = EndScreen(hud, "draw", "Draw !", root);
+		ui.nullJob.points.GetComponent<eloManager>().drawLabel = ui.nullJob.points;
 
 		UICamera cam;
 		var confirm = Panel("confirm dialog", root, 10, out cam).AddComponent<dialogQuit>();
@@ -80,10 +83,7 @@ static class InGame
 		Checkbox(m, "Clock", "showTimer", root, "OnShowTimer", true);
 		Selector(m, "board texture", "OnChangeDamier", "board", "board_wood", wood, "board_green", green);
 		Selector(m, "piece set", "OnChangePieces", "pieces", "pieces_flat", flat, "pieces_3d", angled);
-		TextSelector(m, "difficulty", "onChangeDifficulty", "difficulty", Difficulties);
-		Button(m, "Play at this level", root, "OnPlayNewDifficulty");
 		Button(m, "Back", root, "OnClickBackUI");
-		Button(m, "New game", root, "OnNewGame");
 		Button(m, "Statistics", root, "onGotoStats");
 		Button(m, "Home", root, "onGotoHome");
 		Button(m, "Moves", root, "onShowReplay");
@@ -122,7 +122,7 @@ static class InGame
 		var j = g.AddComponent<GoodJobScript>();
 		j.title = Label(g, name + " title", title);
 		j.points = Label(g, name + " points", "");
-		j.points.gameObject.AddComponent<eloManager>().currentLabel = j.points;
+		j.points.gameObject.AddComponent<eloManager>();
 		j.sound1 = Inactive(Obj(name + " sound", g));
 		j.sound2 = Inactive(Obj(name + " time over sound", g));
 		j.sound1.AddComponent<AudioSource>();

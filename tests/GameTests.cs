@@ -168,6 +168,8 @@ public class GameTests
 			Assert.Contains("label no move", s.Show());
 			s.Run("wait 4");
 			Assert.Contains("label you lose title: Lost !", s.Show());
+			Assert.True(eloManager.eloPoint() < 1199);
+			Assert.Contains("label you lose points: " + (eloManager.eloPoint() - 1199) + " points", s.Show());
 			Assert.Equal(1, StatPart.nbgames());
 			Assert.Equal(0, StatPart.nbwon() + StatPart.nbdraw());
 		}
@@ -182,18 +184,25 @@ public class GameTests
 			Arrange(true, ".....BBB", "........", "........", "........", "........", "........", "........", ".BW.....");
 			s.Run("click board " + Session.Square(0, 0));
 			Assert.Contains("label draw title: Draw !", s.Show());
+			Assert.Contains("label draw points: -12 points", s.Show());
+			Assert.Equal(1199 - 12, eloManager.eloPoint());
 			Assert.Equal(1, StatPart.nbdraw());
 			for (int win = 1; win <= 3; win++)
 			{
+				int before = eloManager.eloPoint();
+				if (win == 1) s.Run("click new difficulty right");
 				s.Run("click Play again");
+				Assert.Equal(start, Board(Session.Find<Rules>()));
+				Assert.Contains("label black name: Beginner", s.Show());
 				Arrange(true, "........", "........", "........", "........", "........", "........", "........", ".BW.....");
 				s.Run("click board " + Session.Square(0, 0));
 				string screen = s.Show();
 				Assert.Contains("label you win title: You win !", screen);
+				Assert.Contains("label you win points: +" + (eloManager.eloPoint() - before) + " points", screen);
+				Assert.True(eloManager.eloPoint() > before);
 				Assert.Equal(win == 3, screen.Contains("label rate question"));
 			}
 			Assert.Equal(3, StatPart.nbwon());
-			Assert.Equal(1193, eloManager.eloPoint());
 			s.Run("click rate");
 			Assert.True(s.Logged("OpenURL https://play.google.com/store/apps/details?id=com.renrivan.game.Reversi2"));
 			Assert.DoesNotContain("label rate question", s.Show());
@@ -246,31 +255,30 @@ public class GameTests
 	}
 
 	[Fact]
-	public void TheMenuSetsSoundClockBoardPiecesAndDifficulty()
+	public void TheMenuSetsSoundClockBoardAndPieces()
 	{
 		using (var s = new Session())
 		{
 			var r = OnePlayer(s);
-			s.Run("click Menu", "click Sound", "click Clock", "click board texture right", "click piece set right", "click difficulty right");
+			s.Run("click Menu");
+			string menu = s.Show();
+			Assert.Contains("selector piece set: pieces_flat\nbutton piece set left\nbutton piece set right\nbutton Back\nbutton Statistics\nbutton Home\nbutton Moves\n", menu);
+			Assert.DoesNotContain("difficulty", menu);
+			s.Run("click Sound", "click Clock", "click board texture right", "click piece set right");
 			Assert.Equal(0f, AudioListener.volume);
 			Assert.DoesNotContain("label white clock", s.Show());
 			Assert.Equal("green", r.board.mainTexture.name);
 			Assert.Equal("3D pieces", r.PiecesPack.replacement.name);
-			s.Run("click Play at this level");
-			Assert.Equal(1, Rules.difficulty);
-			Assert.Contains("label black name: Beginner", s.Show());
 			Assert.Empty(s.Errors());
 		}
 	}
 
 	[Fact]
-	public void TheMenuLeadsToANewGameStatisticsAndHomeWithAConfirmation()
+	public void TheMenuLeadsToStatisticsAndHomeWithAConfirmation()
 	{
 		using (var s = new Session())
 		{
-			var r = OnePlayer(s);
-			s.Run("click board " + Session.Square(3, 5), "click Menu", "click New game");
-			Assert.NotSame(r, Session.Find<Rules>());
+			OnePlayer(s);
 			s.Run("click Menu", "click Home");
 			Assert.Contains("label confirm question", s.Show());
 			s.Run("click stay");
