@@ -52,11 +52,11 @@ static class InGame
 		ui.SavedMessage = Label(hud, "saved message", "Game saved").gameObject;
 		ui.nomoveText = Label(hud, "no move", "No legal move: you pass");
 		ui.goodJob = EndScreen(hud, "you win", "You win !", root);
-		ui.goodJob.points.GetComponent<eloManager>().wonLabel = ui.goodJob.points;
+		ui.goodJob.points.gameObject.AddComponent<eloManager>().wonLabel = ui.goodJob.points;
 		ui.badJob = EndScreen(hud, "you lose", "Lost !", root);
-		ui.badJob.points.GetComponent<eloManager>().lostLabel = ui.badJob.points;
+		ui.badJob.points.gameObject.AddComponent<eloManager>().lostLabel = ui.badJob.points;
 		ui.nullJob = EndScreen(hud, "draw", "Draw !", root);
-		ui.nullJob.points.GetComponent<eloManager>().drawLabel = ui.nullJob.points;
+		ui.nullJob.points.gameObject.AddComponent<eloManager>().drawLabel = ui.nullJob.points;
 
 		UICamera cam;
 		var confirm = Panel("confirm dialog", root, 10, out cam).AddComponent<dialogQuit>();
@@ -122,7 +122,6 @@ static class InGame
 		var j = g.AddComponent<GoodJobScript>();
 		j.title = Label(g, name + " title", title);
 		j.points = Label(g, name + " points", "");
-		j.points.gameObject.AddComponent<eloManager>();
 		j.sound1 = Inactive(Obj(name + " sound", g));
 		j.sound2 = Inactive(Obj(name + " time over sound", g));
 		j.sound1.AddComponent<AudioSource>();
