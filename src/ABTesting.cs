@@ -4,16 +4,16 @@ public class ABTesting : MonoBehaviour {
 
 	public int ngroups;
 	public int[] repartitions;
-	private int group_ = 0;
+	private int group_ = -1;
 
 	public string version;
 	
 	public int group {
 		get { 
-			if(group_ == 0)
+			if(group_ == -1)
 			{
-				group_ = PlayerPrefs.GetInt("abtesting_group");
-				if(group_ == 0)
+				group_ = PlayerPrefs.GetInt("abtesting_group", -1);
+				if(group_ == -1)
 				{
 					int s = 0;
 					foreach(int i in repartitions)

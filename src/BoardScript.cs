@@ -31,7 +31,7 @@ public class BoardScript : MonoBehaviour {
 		var x = v.x;
 		var y = v.y; 
 
-		r.playCase((int)(4F + x*8), (int)(4F + y*8));
+		lock (r) r.playCase((int)(4F + x*8), (int)(4F + y*8));
 	}
 	
 }

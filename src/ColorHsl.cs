@@ -119,7 +119,7 @@ public class ColorHsl
 		} else if (hprime < 5) {
 			r_ = x;
 			b_ = c;
-		} else if (hprime < 6) {
+		} else {
 			r_ = c;
 			b_ = x;
 		}

@@ -118,7 +118,7 @@ public class LoadingScript : MonoBehaviour {
 				if(r.game.pvp == twoPlayers)
 					exV = exV - new Vector3(0f, r.background.transform.localScale.y, 0f);
 			}
-			Destroy(ReplayScript.exActif);
+			Destroy(ReplayScript.exActif.gameObject);
 			ReplayScript.exActif = null;
 		}
 		barre.SetActive(false);

@@ -187,7 +187,7 @@ public class SpriteSizeBetween1 : MonoBehaviour
         n--;
         if (n == 0)
         {
-            transform.localScale = f2 * Vector3.up + f2 * Vector3.right + Vector3.forward;
+            transform.localScale = f1 * Vector3.up + f1 * Vector3.right + Vector3.forward;
             return;
         }
         float t = (f1 + f2) / 2;

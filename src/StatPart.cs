@@ -236,6 +236,7 @@ public class StatPart : MonoBehaviour
 	
 	public static void reset()
 	{
+		int d = difficulty;
 		for (int i=0; i<10; i++) {
 			difficulty = i;
 			foreach (StatPart val in StatPart.list) {
@@ -250,6 +251,7 @@ public class StatPart : MonoBehaviour
 			PlayerPrefs.SetInt ("draw_" + prefKeyWeek (), 0);
 			PlayerPrefs.SetInt ("draw_" + prefKey (), 0);
 		}
+		difficulty = d;
 		
 		foreach (StatPart val in StatPart.list) {
 			val.difficulty_self = difficulty;

@@ -30,6 +30,7 @@ public class eloManager : MonoBehaviour {
 	
 	public static void reset(){
 		eloPoint_=1199;
+		ngame=0;
 		PlayerPrefs.SetInt ("EloPoint", eloPoint_);
 		PlayerPrefs.SetInt ("EloNgame", 0);
 		PlayerPrefs.Save ();

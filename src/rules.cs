@@ -200,7 +200,7 @@ public class Rules : MonoBehaviour, Metrics {
 	}
 
 	/**
-	 * refresh dataBoard
+	 * refresh dataBoard, and me and other for the sides now set
 	 * 
 	 */
 	public void reset()
@@ -209,10 +209,14 @@ public class Rules : MonoBehaviour, Metrics {
 		for (int i = 0; i < 8; i ++) {
 			dataBoard[i] = new Piece[8];
 		}
-		
+		me = other = 0;
 		foreach (Piece p in li)
 		{
 			dataBoard[p.caseX][p.caseY] = p;
+			if (p.color == Piece.Color.White && AIPlayBlack || p.color == Piece.Color.Black && AIPlayWhite)
+				me |= (ulong)1 << (p.caseX + p.caseY * 8);
+			else
+				other |= (ulong)1 << (p.caseX + p.caseY * 8);
 		}
 	}
 	public bool inBoard(int x, int y) 
@@ -752,7 +756,7 @@ public class Rules : MonoBehaviour, Metrics {
             this.me = me;
             this.other = other;
 		}
-        static bool inCompute = false;
+        static int inCompute = 0;
         void run() {
 
             System.Threading.Thread.Sleep(100); 
@@ -761,11 +765,10 @@ public class Rules : MonoBehaviour, Metrics {
 
 
             Debug.Log("InCompute...");
-            while (inCompute)
+            while (Interlocked.CompareExchange(ref inCompute, 1, 0) != 0)
             {
                 System.Threading.Thread.Sleep(100);
             }
-            inCompute = true;
 
 
             bool done = false;
@@ -792,6 +795,7 @@ public class Rules : MonoBehaviour, Metrics {
 
 
             if (!done)
+            lock (r)
             {
                 bool[][] data = new bool[8][];
                 int n = 0;
@@ -823,13 +827,13 @@ public class Rules : MonoBehaviour, Metrics {
             }
 
             ready = true;
-            inCompute = false;
+            inCompute = 0;
         } 
 
         
 
 		public void apply () {
-			r.playCase(x,y);
+			lock (r) r.playCase(x,y);
 			r.thread = null;
 			aiInPlay = false;
 			r.lastAIPlay = Time.time;
@@ -1132,6 +1136,8 @@ public class Rules : MonoBehaviour, Metrics {
 	}
 
 	public void OnNewGame() {
+		PlayerPrefs.SetInt("last_game", 0);
+		PlayerPrefs.Save();
 		LoadSceneScript.LoadLevel("ingame");
 	}
 	public void onGotoStats() {
@@ -1177,6 +1183,8 @@ public class Rules : MonoBehaviour, Metrics {
 			return;
 		Move m = history[history.Count - 1];
 		history.RemoveAt(history.Count - 1);
+		PlayerPrefs.SetInt("last_game", history.Count > 0 ? history.Count - 1 : 0);
+		PlayerPrefs.Save();
 
         checkUndoButton();
 
@@ -1235,7 +1243,7 @@ public class Rules : MonoBehaviour, Metrics {
 
 		player1.cancel();
 		player2.cancel();
-		cancelLastMove_aux();
+		lock (this) cancelLastMove_aux();
 		player1.scoreUpdate();
 		player2.scoreUpdate();
 		(WhiteToPlay ? playerWhite : playerBlack).ToPlay();

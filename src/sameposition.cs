@@ -14,6 +14,7 @@ public class sameposition : MonoBehaviour
 	// Update is called once per frame
 	void Update ()
 	{ 
+		if (g == null) return;
 		transform.position = g.transform.position;
         transform.localPosition = new Vector3(transform.localPosition.x, transform.localPosition.y, 0);
 	}

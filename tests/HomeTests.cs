@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 using Xunit;
 
@@ -15,8 +16,12 @@ public class HomeTests
 			Assert.True(AndroidPlugin.GameServices.isSignedIn());
 			s.Run("click Settings", "click Sound");
 			Assert.Equal(0f, AudioListener.volume);
+			PlayerPrefs.SetInt("abtesting_group", 0); // the group an earlier launch drew
+			PlayerPrefs.Save();
 			s.Restart();
 			Assert.Equal(0f, AudioListener.volume);
+			var ab = Session.Find<ABTesting>();
+			Assert.All(Enumerable.Range(0, 20), i => Assert.Equal(0, ab.group));
 			Assert.Single(s.log.FindAll(l => l.Contains("signIn")));
 			Assert.Empty(s.Errors());
 		}

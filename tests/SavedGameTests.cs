@@ -142,6 +142,34 @@ public class SavedGameTests
 		}
 	}
 
+	/// <summary>The computer's native AI reads the player's discs in me and its own in other.</summary>
+	static void AssertMasks(Rules r)
+	{
+		ulong player = 0, computer = 0;
+		foreach (var p in r.li)
+			if ((p.color == Piece.Color.White) == Rules.AIPlayBlack) player |= 1UL << (p.caseX + p.caseY * 8);
+			else computer |= 1UL << (p.caseX + p.caseY * 8);
+		Assert.Equal(player, r.me);
+		Assert.Equal(computer, r.other);
+	}
+
+	[Fact]
+	public void AGamePlayedAsBlackIsLoadedAndContinuedWithEachSidesDiscsInItsMask()
+	{
+		using (var s = new Session())
+		{
+			Saved(0, false);
+			s.Run("click One Player", "click Load", "click saved game(Clone)", "click Load");
+			Assert.True(Rules.AIPlayWhite);
+			AssertMasks(Session.Find<Rules>());
+			s.Run("click board " + Session.Square(4, 5));
+			s.Restart();
+			s.Run("click continue");
+			Assert.True(Rules.AIPlayWhite);
+			AssertMasks(Session.Find<Rules>());
+		}
+	}
+
 	[Fact]
 	public void AnUnfinishedGameIsOfferedAgainAfterARestartAndCanBeDismissed()
 	{

@@ -44,6 +44,8 @@ public class StatsTests
 			Assert.Contains("label elo points: 1199 points", s.Show());
 			s.Run("key escape");
 			Assert.Equal("home", Host.scene);
+			GameTests.OnePlayer(s);
+			Assert.Equal(1, PlayerPrefs.GetInt("EloNgame"));
 			Assert.Empty(s.Errors());
 		}
 	}
