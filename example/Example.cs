@@ -36,7 +36,11 @@ public static class Example
 				if (rest != "escape") return "unknown key " + rest + "\n";
 				Host.PressKey(KeyCode.Escape);
 				break;
-			case "wait": Wait(float.Parse(rest, CultureInfo.InvariantCulture)); return "";
+			case "wait":
+				float seconds;
+				if (!float.TryParse(rest, NumberStyles.Float, CultureInfo.InvariantCulture, out seconds)) return "wait needs a number of seconds\n";
+				Wait(seconds);
+				return "";
 			case "show": return Show();
 			default: return "unknown command " + w[0] + " (click NAME [X Y], key escape, wait SECONDS, show)\n";
 		}
