@@ -794,8 +794,7 @@ public class Rules : MonoBehaviour, Metrics {
             }
 
 
-            if (!done)
-            lock (r)
+            if (!done) lock (r)
             {
                 bool[][] data = new bool[8][];
                 int n = 0;
