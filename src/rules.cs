@@ -645,7 +645,7 @@ public class Rules : MonoBehaviour, Metrics {
 
 
 	public void playCase(int x, int y) {
-        if (!nosave) {
+        if (!nosave && !endGameCalled) {
 
 
             int num = history.Count;

@@ -190,7 +190,7 @@ public class GameTests
 			for (int win = 1; win <= 3; win++)
 			{
 				int before = eloManager.eloPoint();
-				if (win == 1) s.Run("click board " + Session.Square(3, 5), "click new difficulty right");
+				if (win == 1) s.Run("click new difficulty right");
 				s.Run("click Play again");
 				Assert.Equal(start, Board(Session.Find<Rules>()));
 				Assert.Contains("label black name: Beginner", s.Show());

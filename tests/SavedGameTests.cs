@@ -188,6 +188,10 @@ public class SavedGameTests
 			s.Run("click dismiss");
 			Assert.DoesNotContain("label continue question", s.Show());
 			Assert.Equal(4, GameTests.OnePlayer(s).li.Count);
+			GameTests.Arrange(true, "........", "........", "........", "........", "........", "........", "........", ".BW.....");
+			s.Run("click board " + Session.Square(0, 0), "click board " + Session.Square(3, 5));
+			s.Restart();
+			Assert.DoesNotContain("label continue question", s.Show());
 		}
 	}
 }
