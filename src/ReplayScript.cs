@@ -95,7 +95,7 @@ public class ReplayScript : MonoBehaviour {
 		{
 			game = toCompute;
 
-			if(game.piecesColors != null && game.piecesColors[x][y] != 0)
+			if(game.piecesColors != null && game.piecesColors[x][y] != Piece.Color.None)
 			{
 				GameObject go = Instantiate(piecePrefab)as GameObject;
 
